@@ -1,0 +1,88 @@
+using MadLevelManager;
+using UnityEngine;
+using Xunit;
+
+/// <summary>The rules, branches and error paths the jobs rest on.</summary>
+public class RuleTests : HostTest {
+  [Theory]
+  [InlineData(true, true, true, 558)]
+  [InlineData(true, true, false, 483)]
+  [InlineData(true, false, true, 483)]
+  [InlineData(true, false, false, 408)]
+  [InlineData(false, true, true, 483)]
+  [InlineData(false, true, false, 408)]
+  [InlineData(false, false, true, 408)]
+  [InlineData(false, false, false, 333)]
+  public void MenuStacksOnlyTheEnabledButtons(bool saves, bool levelChoice, bool credits, int exitY) {
+    var menu = Get<MainMenu>("Menu");
+    (menu.EnableSaves, menu.EnableLevelChoice, menu.EnableCredits) = (saves, levelChoice, credits);
+    Run("frames 1");
+    string dump = Engine.Dump();
+    Assert.Contains("button \"Exit\" (426, " + exitY + ", 426, 100)", dump);
+    Assert.Equal(saves, dump.Contains("\"Load\""));
+    Assert.Equal(levelChoice, dump.Contains("\"Choose Level\""));
+    Assert.Equal(credits, dump.Contains("\"Credits\""));
+  }
+
+  [Fact]
+  public void CreditsWithoutLinesShowTheRawText() {
+    Get<MainMenu>("Menu").EnableLines = false;
+    Run("click Credits");
+    Assert.Contains("text area \"Smash levels and missions$Made by the studio$Thanks for playing\"", Engine.Dump());
+  }
+
+  [Fact]
+  public void ArgumentsMatchingNoLevelOrMissionLoseAtOnce() {
+    var levels = MadLevel.activeConfiguration.levels;
+    levels.Add(new MadLevelConfiguration.Level { name = "Level 11", sceneName = "City", arguments = "R11", type = MadLevel.Type.Level });
+    levels.Add(new MadLevelConfiguration.Level { name = "Mission 11", sceneName = "Missions", arguments = "M11", type = MadLevel.Type.Level });
+
+    Run("level \"Mission 11\"", "frames 1");
+    Assert.True(Get<Camera>("Camera2").enabled);
+    Run("wait 3");
+    Assert.True(Get<Canvas>("Canvas1").enabled);
+
+    Run("level \"Level 11\"", "frames 1");
+    Assert.True(Get<Canvas>("FailCanvas").enabled);
+  }
+
+  [Fact]
+  public void SecondHitOnlyPushes() {
+    Run("level \"Level 2\"", "frames 1", "hit Hydrant", "wait 0.5", "hit Hydrant", "wait 0.5", "hit Hydrant1", "wait 0.5");
+    var window = Get<PopUpWindow>("Level");
+    Assert.Equal((2, 8), (window.hydrantcount, window.levelscore));
+    Assert.Equal(5, Get<Rigidbody>("Hydrant1").velocity.z, 0.01);
+    Assert.Equal(0, Get<Rigidbody>("Hydrant2").velocity.z);
+  }
+
+  [Fact]
+  public void PlayerWalksTurnsJumpsAndStops() {
+    Run("level \"Mission 1\"", "frames 1", "press f", "hold w", "wait 1", "release w");
+    Assert.Equal(401, Get<Transform>("Player").position.z, 0.01);
+
+    Run("hold d", "wait 1", "release d");
+    Assert.Equal(80, Get<Transform>("Player").rotation.eulerAngles.y, 0.1);
+
+    Run("press space", "wait 1");
+    Assert.Equal(3.5, Get<Transform>("Player").position.y, 0.2);
+
+    PlayerController.stopPlayer = true;
+    Run("hold w", "wait 1");
+    Assert.Equal(401, Get<Transform>("Player").position.z, 0.01);
+  }
+
+  [Fact]
+  public void LevelSelectFallsBackToTheGroupsFirstOtherLevel() {
+    var levels = MadLevel.activeConfiguration.levels;
+    Run("level \"Level 2\"", "frames 1");
+    levels.RemoveAll(l => l.name == "MainLevel");
+    Run("send Level LoadLevelSelectScreen", "frames 1");
+    Assert.Equal("MainMenu", Application.loadedLevelName);
+
+    Run("level \"Level 2\"", "frames 1");
+    levels.RemoveAll(l => l.type == MadLevel.Type.Other);
+    Run("send Level LoadLevelSelectScreen", "frames 1");
+    Assert.Equal("City", Application.loadedLevelName);
+    Assert.Contains("error: Cannot found level to get back to :-(", output.ToString());
+  }
+}
