@@ -141,6 +141,12 @@ public class LevelManager : MonoBehaviour {
     totalTime = timeRemaining;
     Setscore();
     unisc = MainMenu.unisc;
+    // Saves this scene for the menu's Load and Choose Level.
+    LevelName = Application.loadedLevelName;
+    PlayerPrefs.SetString(unisc, LevelName);
+    string levels = PlayerPrefs.GetString(unisc + "_lvls", string.Empty);
+    if (System.Array.IndexOf(levels.Split(';'), LevelName) < 0)
+      PlayerPrefs.SetString(unisc + "_lvls", levels + LevelName + ";");
     // This overwrites the value taken from PlayerHealth above, so the death check starts from
     // PlayerStartHealth.
     playerH = PlayerStartHealth;
@@ -218,7 +224,7 @@ public class LevelManager : MonoBehaviour {
       enemy[2].SetActive(true);
       enemy[4].SetActive(true);
       enemy[5].SetActive(true);
-      enemy[1].transform.position = EnmiesLoc[7].transform.position;
+      enemy[4].transform.position = EnmiesLoc[7].transform.position;
       enemy[5].transform.position = EnmiesLoc[8].transform.position;
       enemy[2].transform.position = EnmiesLoc[9].transform.position;
       OurPlayer.transform.position = arowLoc[3].transform.position;
@@ -293,6 +299,7 @@ public class LevelManager : MonoBehaviour {
       enemy[4].SetActive(true);
       enemy[5].SetActive(true);
       timeRemaining = 180;
+      targets = 9;
       OurPlayer.transform.position = arowLoc[9].transform.position;
     }
   }

@@ -220,6 +220,32 @@ public class gameplay : MonoBehaviour {
 				col.rigidbody.AddForce (transform.forward * speed);
 			}
 		}
+		if(col.gameObject.tag == "Animal")
+		{
+			if (col.gameObject.rigidbody.drag == 0)
+			{
+				col.gameObject.rigidbody.drag = 1;
+				POpObj.animaltrig = true;
+				AudioSource.PlayClipAtPoint(CarSound, transform.position);
+			} 
+			else
+			{
+				col.rigidbody.AddForce (transform.forward * speed);
+			}
+		}
+		if(col.gameObject.tag == "Civilian")
+		{
+			if (col.gameObject.rigidbody.drag == 0)
+			{
+				col.gameObject.rigidbody.drag = 1;
+				POpObj.dead = true;
+				AudioSource.PlayClipAtPoint(CarSound, transform.position);
+			} 
+			else
+			{
+				col.rigidbody.AddForce (transform.forward * speed);
+			}
+		}
 
 	}
 }

@@ -153,16 +153,17 @@ public class JobTests : HostTest {
   [Fact]
   public void SmashGoalCompletesTheLevel() {
     PlayerPrefs.SetInt("TotalScore", 500);
-    Run("level \"Level 2\"", "frames 1");
-    for (int i = 0; i < 19; i++)
-      Run("hit Hydrant", "wait 0.4");
-    Run("frames 1");
-    Assert.Equal(1076, Get<PopUpWindow>("Level").levelscore);
-    Assert.Equal(1, PlayerPrefs.GetInt("Level 2_completed"));
+    Run("level \"Level 3\"", "frames 1");
+    for (int i = 0; i < 5; i++)
+      Run("hit Animal", "wait 0.4");
+    Assert.Equal(0, PlayerPrefs.GetInt("Level 3_completed"));
+    Run("hit Animal", "wait 0.4");
+    Assert.Equal(1120, Get<PopUpWindow>("Level").levelscore);
+    Assert.Equal(1, PlayerPrefs.GetInt("Level 3_completed"));
     Assert.True(PlayerController.stopPlayer);
     Run("wait 3");
     Assert.True(Get<Canvas>("SuccessCanvas").enabled);
-    Assert.Equal("1576", TextOf("SuccessTotal"));
+    Assert.Equal("1620", TextOf("SuccessTotal"));
   }
 
   [Fact]

@@ -56,6 +56,43 @@ public class RuleTests : HostTest {
   }
 
   [Fact]
+  public void AnimalsAndCiviliansScore20Each() {
+    Run("level \"Level 8\"", "frames 1", "hit Animal", "wait 0.2");
+    Assert.Equal("Animal Smashed  +20", TextOf("ScoreMessage"));
+    Run("wait 1", "hit Civilian", "wait 0.2");
+    Assert.Equal("Smashed You beauty +20", TextOf("ScoreMessage"));
+    Run("wait 0.3");
+    var window = Get<PopUpWindow>("Level");
+    Assert.Equal((1, 1, 40), (window.animalcount, window.deadcount, window.levelscore));
+  }
+
+  [Fact]
+  public void PlayedMissionIsOfferedByLoadAndChooseLevel() {
+    Run("level \"Mission 1\"", "frames 1", "level \"Mission 2\"", "frames 1", "level MainMenu", "frames 1");
+    Assert.Equal("Missions;", PlayerPrefs.GetString("APK3D_1_lvls"));
+    Run("click \"Choose Level\"", "click Missions", "frames 1");
+    Assert.Equal("Missions", Application.loadedLevelName);
+    Run("level MainMenu", "frames 1", "click Load", "frames 1");
+    Assert.Equal("Missions", Application.loadedLevelName);
+  }
+
+  [Fact]
+  public void Mission4PlacesEachEnemyItEnables() {
+    Run("level \"Mission 4\"", "frames 1");
+    Assert.Equal(Get<Transform>("EnemyPoint7").position, Get<Transform>("Enemy4").position);
+    Assert.Equal(Get<Transform>("EnemyPoint8").position, Get<Transform>("Enemy5").position);
+    Assert.Equal(Get<Transform>("EnemyPoint9").position, Get<Transform>("Enemy2").position);
+  }
+
+  [Fact]
+  public void Mission10IsWonOnlyWhenItsNineTargetsAreDown() {
+    Run("level \"Mission 10\"", "frames 1", "send Mission UpdateTarget 8", "wait 3");
+    Assert.False(Get<Canvas>("Canvas2").enabled);
+    Run("send Mission UpdateTarget 1", "wait 2.1");
+    Assert.True(Get<Canvas>("Canvas2").enabled);
+  }
+
+  [Fact]
   public void PlayerWalksTurnsJumpsAndStops() {
     Run("level \"Mission 1\"", "frames 1", "press f", "hold w", "wait 1", "release w");
     Assert.Equal(401, Get<Transform>("Player").position.z, 0.01);
