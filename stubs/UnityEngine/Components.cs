@@ -38,7 +38,7 @@ namespace UnityEngine {
 
   public class Canvas : Behaviour { }
 
-  public enum WrapMode { Default, Once, Loop }
+  public enum WrapMode { Default, Once }
 
   public class AnimationClip : Object { }
 
