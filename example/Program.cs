@@ -62,7 +62,7 @@ public static class Program {
       case "press": Engine.Press(rest); break;
       case "click": Engine.Click(rest); break;
       case "send":
-        GameObject.Find(args[0]).SendMessage(args[1], args.Length > 2 ? int.Parse(args[2]) : null);
+        (GameObject.Find(args[0]) ?? throw new ArgumentException("no object " + args[0])).SendMessage(args[1], args.Length > 2 ? int.Parse(args[2]) : null);
         break;
       case "level": MadLevel.LoadLevelByName(rest); break;
       case "hit": Hit(rest); break;
