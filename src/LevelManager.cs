@@ -90,7 +90,8 @@ public class LevelManager : MonoBehaviour {
 
   private string LevelName = string.Empty;
 
-  private int targets;
+  // -1 until a mission sets it, so a mission without targets is never won.
+  private int targets = -1;
   public int totaltargets;
   public int PlayerHealth;
 
@@ -131,14 +132,14 @@ public class LevelManager : MonoBehaviour {
 
   // Use this for initialization
   private void Start() {
+    // A mission won earlier leaves time stopped, and that carries over into this scene.
+    Time.timeScale = 1f;
     SetHealth();
 
     Cam1.enabled = true;
     Cam2.enabled = false;
 
     playerH = PlayerHealth;
-    totaltargets = targets;
-    totalTime = timeRemaining;
     Setscore();
     unisc = MainMenu.unisc;
     // Saves this scene for the menu's Load and Choose Level.
@@ -177,8 +178,8 @@ public class LevelManager : MonoBehaviour {
     Canvases[3].enabled = true;
 
     // Each mission string picks the spawn point, enemies, civilians, countdown and target count.
-    // If arguments matches none, nothing is enabled and timeRemaining stays 0, so Update shows the
-    // lose canvas at once.
+    // If arguments matches none, nothing is enabled, targets stays -1 and timeRemaining 0, so Update
+    // shows the lose canvas at once.
     if (MadLevelManager.MadLevel.arguments == "M1") {
       OurPlayer.transform.position = arowLoc[0].transform.position;
       enemy[0].SetActive(true);
@@ -302,6 +303,8 @@ public class LevelManager : MonoBehaviour {
       targets = 9;
       OurPlayer.transform.position = arowLoc[9].transform.position;
     }
+    totaltargets = targets;
+    totalTime = timeRemaining;
   }
 
   /// <summary>
@@ -326,9 +329,9 @@ public class LevelManager : MonoBehaviour {
   }
 
   private void MarkLevelCompleted() {
-    // Stores scorePoints as the new running total; UpdateScr keeps it equal to prevScore.
+    // Stores prevScore, the total read in Start plus what UpdateScr added, as the new running total.
     MadLevelManager.MadLevelProfile.SetCompleted(MadLevelManager.MadLevel.currentLevelName, true);
-    PlayerPrefs.SetInt("TotalScore", scorePoints);
+    PlayerPrefs.SetInt("TotalScore", prevScore);
     completed = true;
   }
 
@@ -363,17 +366,16 @@ public class LevelManager : MonoBehaviour {
 
   private void Update() {
     SetHealth();
-    // This runs on every frame the condition holds and starts a new coroutine each time; isBusy is
-    // the only guard.
+    // isBusy is set by the first of win, death or timeout, so the mission ends once.
     if (targets == 0 && !isBusy) {
+      isBusy = true;
       StartCoroutine(WaitTwoSeconds());
       MarkLevelCompleted();
     }
     Setscore();
 
-    if (playerH <= 0) {
-      // This is sent every frame while health is at or below zero; PlayerController.Die takes a
-      // life only on the first call.
+    if (playerH <= 0 && !isBusy) {
+      isBusy = true;
       GameObject.FindGameObjectWithTag("Player").SendMessage("Die");
 
       StartCoroutine(WaitThreeSeconds());
@@ -391,7 +393,8 @@ public class LevelManager : MonoBehaviour {
     timeConsumed = totalTime - timeRemaining;
     if (timeRemaining < 3) {
     }
-    if (timeRemaining <= 0) {
+    if (timeRemaining <= 0 && !isBusy) {
+      isBusy = true;
       StartCoroutine(WaitThreeSeconds());
     }
   }

@@ -278,8 +278,7 @@ public class PlayerController : MonoBehaviour {
   }
 
   public void Die() {
-    // LevelManager keeps calling Die while health is at or below zero; this flag makes only the
-    // first call take a life.
+    // Only the first call takes a life; the flag also stops all control in Update.
     if (!dead) {
       dead = true;
 

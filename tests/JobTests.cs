@@ -90,6 +90,13 @@ public class JobTests : HostTest {
     Assert.Equal(1, Time.timeScale);
     Run("wait 2");
     Assert.Equal(0, Time.timeScale);
+
+    // Saved once, at the win; the next mission runs in time again and keeps the total.
+    Run("send Mission UpdateScr 5", "frames 1");
+    Assert.Equal(70, PlayerPrefs.GetInt("TotalScore"));
+    Run("level \"Mission 2\"", "frames 1", "wait 1", "send Mission UpdateTarget 2", "frames 1");
+    Assert.Equal("89", TextOf("TimeText"));
+    Assert.Equal(70, PlayerPrefs.GetInt("TotalScore"));
   }
 
   [Fact]

@@ -41,6 +41,7 @@ public class RuleTests : HostTest {
     Assert.True(Get<Camera>("Camera2").enabled);
     Run("wait 3");
     Assert.True(Get<Canvas>("Canvas1").enabled);
+    Assert.Equal(0, PlayerPrefs.GetInt("Mission 11_completed"));
 
     Run("level \"Level 11\"", "frames 1");
     Assert.True(Get<Canvas>("FailCanvas").enabled);
