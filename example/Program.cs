@@ -112,7 +112,7 @@ public static class Program {
 
   static void CityScene() {
     var level = Make("Level", 50, 50);
-    level.AddComponent<AudioSource>();
+    level.AddComponent<AudioSource>().clip = (AudioClip)Engine.Asset(typeof(AudioClip), "Music");
     var window = level.AddComponent<PopUpWindow>();
     window.ScoreGenerater = Make<Canvas>("ScoreCanvas");
     window.StartCanvas = Make<Canvas>("StartCanvas");

@@ -96,6 +96,7 @@ public class PopUpWindow : MonoBehaviour {
 		Time.timeScale = 1f;
 
 		audio = GetComponent<AudioSource>();
+		defaultClip = audio.clip;
 		ScoreGenerater = ScoreGenerater.GetComponent<Canvas>();
 		ScoreGenerater.enabled = false;
 
@@ -284,8 +285,10 @@ public class PopUpWindow : MonoBehaviour {
 		if (MadLevel.arguments == "R1") 
 		{
 
+			// The flag is up until canvashide adds this hit to the count, so each label below
+			// shows the count plus one.
 			if (StreetLightTrig == true) {
-				count1.text = streetlightcount.ToString ();
+				count1.text = (streetlightcount + 1).ToString ();
 			}
 
 			// Resetting the count to 0 before starting Success keeps the next frame from starting
@@ -305,7 +308,7 @@ public class PopUpWindow : MonoBehaviour {
 		{
 
 			if (hydrantTrig == true) {
-				count1.text = hydrantcount.ToString ();
+				count1.text = (hydrantcount + 1).ToString ();
 			}
 
 			if (hydrantcount >= 19) {
@@ -321,7 +324,7 @@ public class PopUpWindow : MonoBehaviour {
 		{
 
 			if (animaltrig == true) {
-				count1.text = animalcount.ToString ();
+				count1.text = (animalcount + 1).ToString ();
 			}
 
 			if (animalcount >= 6) {
@@ -337,7 +340,7 @@ public class PopUpWindow : MonoBehaviour {
 		{
 
 			if (trashTrig  == true) {
-				count1.text = trashcount.ToString ();
+				count1.text = (trashcount + 1).ToString ();
 			}
 
 			if (trashcount >= 19) {
@@ -353,10 +356,10 @@ public class PopUpWindow : MonoBehaviour {
 		{
 
 			if (MailTrig == true) {
-				count1.text = mailcount.ToString ();
+				count1.text = (mailcount + 1).ToString ();
 			}
 
-			if (mailcount >= 19) {
+			if (mailcount >= 10) {
                 mailcount = 0;
                 levelscore += 1000;
 				StartCoroutine (Success ());
@@ -369,7 +372,7 @@ public class PopUpWindow : MonoBehaviour {
 		{
 
 			if (CarTrig  == true) {
-				count1.text = carcount.ToString ();
+				count1.text = (carcount + 1).ToString ();
 			}
 
 			if (carcount >=12) {
@@ -385,18 +388,18 @@ public class PopUpWindow : MonoBehaviour {
 		{
 
 			if (FencesTrig == true) {
-				count1.text = fencecount.ToString ();
+				count1.text = (fencecount + 1).ToString ();
 			}
 
 			// When both flags are raised in the same frame, the second assignment wins, so count1
 			// shows the wall count.
 			if (walltrig == true) {
-				count1.text = wallcount.ToString ();
+				count1.text = (wallcount + 1).ToString ();
 			}
 
 			// Both counts must reach their targets; hitting only one kind never completes the
 			// level.
-			if (fencecount >= 20 &&wallcount >= 10) {
+			if (fencecount >= 25 &&wallcount >= 10) {
                 fencecount = 0;
                 wallcount = 0;
                 levelscore += 1000;
@@ -410,11 +413,11 @@ public class PopUpWindow : MonoBehaviour {
 		{
 
 			if (dead == true) {
-				count1.text = deadcount.ToString ();
+				count1.text = (deadcount + 1).ToString ();
 			}
 
 			if (animaltrig == true) {
-				count1.text = animalcount.ToString ();
+				count1.text = (animalcount + 1).ToString ();
 			}
 
 			if (deadcount >= 6 &&animalcount >= 4)
@@ -432,7 +435,7 @@ public class PopUpWindow : MonoBehaviour {
 
 			if (benchesTrig == true)
 			{
-				count1.text = benchcount.ToString ();
+				count1.text = (benchcount + 1).ToString ();
 			}
 
 			if (benchcount >= 19) 
@@ -449,11 +452,11 @@ public class PopUpWindow : MonoBehaviour {
 
 			if (signboardtrig == true) 
 			{
-				count1.text = signboardcount.ToString ();
+				count1.text = (signboardcount + 1).ToString ();
 			}
 			if (gastrig == true) 
 			{
-				count1.text = gascount.ToString ();
+				count1.text = (gascount + 1).ToString ();
 			}
 
 			if (signboardcount >= 12 && gascount >= 4)

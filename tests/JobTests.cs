@@ -136,6 +136,7 @@ public class JobTests : HostTest {
     Assert.True(Active("Control"));
     Assert.False(Get<Canvas>("StartCanvas").enabled);
     Assert.Equal("139", TextOf("TimeCount"));
+    Assert.Contains("play sound_touch\nplay Music\n", output.ToString());
 
     inappurchase.count = 2;
     Run("send Level RestartButton", "frames 1");
@@ -151,6 +152,7 @@ public class JobTests : HostTest {
     Run("wait 0.2");
     Assert.True(Get<Canvas>("ScoreCanvas").enabled);
     Assert.Equal("Hydrant +4", TextOf("ScoreMessage"));
+    Assert.Equal("1", TextOf("Count1"));
     Run("wait 1.2");
     var window = Get<PopUpWindow>("Level");
     Assert.Equal((4, 1), (window.levelscore, window.hydrantcount));
@@ -171,6 +173,11 @@ public class JobTests : HostTest {
     Run("wait 3");
     Assert.True(Get<Canvas>("SuccessCanvas").enabled);
     Assert.Equal("1620", TextOf("SuccessTotal"));
+
+    Run("level \"Level 5\"", "frames 1");
+    for (int i = 0; i < 10; i++)
+      Run("hit MailBox", "wait 0.4");
+    Assert.Equal(1, PlayerPrefs.GetInt("Level 5_completed"));
   }
 
   [Fact]
