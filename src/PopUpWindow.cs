@@ -129,8 +129,7 @@ public class PopUpWindow : MonoBehaviour {
 		if (MadLevel.arguments == "R1") 
 		{
 			MyTimer = 140;
-			string level1 = "Find And Hit 20 StreetLights to Get Points And to Complete Mission";
-			StartText.text = level1;
+			StartText.text = "Find And Hit 20 StreetLights to Get Points And to Complete Mission";
 			image2.SetActive (false);
 
 		}
@@ -138,8 +137,7 @@ public class PopUpWindow : MonoBehaviour {
 		if (MadLevel.arguments == "R2") 
 		{
 			MyTimer = 140;
-			string level2 = "Find And Hit 20 Hydrants to Get Points And to Complete Mission";
-			StartText.text = level2;
+			StartText.text = "Find And Hit 20 Hydrants to Get Points And to Complete Mission";
 			image2.SetActive (false);
 			PlayerPosition [0].transform.position = transform.position;
 		}
@@ -147,8 +145,7 @@ public class PopUpWindow : MonoBehaviour {
 		if (MadLevel.arguments == "R3") 
 		{
 			MyTimer = 240;
-			string level3 = "Find And Smash 8 Animals to Get Points And to Complete Mission";
-			StartText.text = level3;
+			StartText.text = "Find And Smash 8 Animals to Get Points And to Complete Mission";
 			image2.SetActive (false);
 			PlayerPosition [1].transform.position = transform.position;
 		}
@@ -156,8 +153,7 @@ public class PopUpWindow : MonoBehaviour {
 		if (MadLevel.arguments == "R4") 
 		{
 			MyTimer = 140;
-			string level4 = "Find And Hit 20 Trashbins to Get Points And to Complete Mission";
-			StartText.text = level4;
+			StartText.text = "Find And Hit 20 Trashbins to Get Points And to Complete Mission";
 			image2.SetActive (false);
 			PlayerPosition [2].transform.position = transform.position;
 		}
@@ -165,8 +161,7 @@ public class PopUpWindow : MonoBehaviour {
 		if (MadLevel.arguments == "R5")
 		{
 			MyTimer = 140;
-			string level5 = "Find And Hit 10 MailBox to Get Points And to Complete Mission";
-			StartText.text = level5;
+			StartText.text = "Find And Hit 10 MailBox to Get Points And to Complete Mission";
 			image2.SetActive (false);
 			PlayerPosition [3].transform.position = transform.position;
 		}
@@ -174,8 +169,7 @@ public class PopUpWindow : MonoBehaviour {
 		if (MadLevel.arguments == "R6")
 		{
 			MyTimer = 90;
-			string level6 = "Find And Smash 13 Vehicle to Get Points And to Complete Mission";
-			StartText.text = level6;
+			StartText.text = "Find And Smash 13 Vehicle to Get Points And to Complete Mission";
 			image2.SetActive (false);
 			PlayerPosition [4].transform.position = transform.position;
 		}
@@ -183,31 +177,27 @@ public class PopUpWindow : MonoBehaviour {
 		if (MadLevel.arguments == "R7") 
 		{
 			MyTimer = 140;
-			string level7 = "Find And Hit 25 Fence and 10 Walls to Get Points And to Complete Mission";
-			StartText.text = level7;
+			StartText.text = "Find And Hit 25 Fence and 10 Walls to Get Points And to Complete Mission";
 			PlayerPosition [1].transform.position = transform.position;
 		}
 
 		if (MadLevel.arguments == "R8")
 		{
 			MyTimer = 300;
-			string level8 = "Find And Smash 8 Civilian and 5 Animals to Get Points And to Complete Mission";
-			StartText.text = level8;
+			StartText.text = "Find And Smash 8 Civilian and 5 Animals to Get Points And to Complete Mission";
 			PlayerPosition [3].transform.position = transform.position;
 		}
 
 		if (MadLevel.arguments == "R9") 
 		{
 			MyTimer = 300;
-			string level8 = "Find And Hit 20 Benches  to Get Points And to Complete Mission";
-			StartText.text = level8;
+			StartText.text = "Find And Hit 20 Benches  to Get Points And to Complete Mission";
 		}
 
 		if (MadLevel.arguments == "R10") 
 		{
 			MyTimer = 300;
-			string level8 = "Find And Hit 13 Signboards and 5 Gas Bottel to Get Points And to Complete Mission";
-			StartText.text = level8;
+			StartText.text = "Find And Hit 13 Signboards and 5 Gas Bottel to Get Points And to Complete Mission";
 			PlayerPosition [0].transform.position = transform.position;
 		}
 
@@ -266,8 +256,7 @@ public class PopUpWindow : MonoBehaviour {
 		if (MyTimer > 1 && TimeStart == true) 
 		{
 			MyTimer -= Time.deltaTime;
-			int roundedRestSeconds1 = Mathf.FloorToInt (MyTimer);
-			TimeCount.text = roundedRestSeconds1.ToString ();
+			TimeCount.text = Mathf.FloorToInt (MyTimer).ToString ();
 		} 
 
 		else if (MyTimer < 2) 
@@ -628,8 +617,7 @@ public class PopUpWindow : MonoBehaviour {
 
 		if(hydrantTrig == true)
 		{
-			string hydrantstatement = "Hydrant +4";
-			Generatedtext.text = hydrantstatement;
+			Generatedtext.text = "Hydrant +4";
 			ScoreGenerater.enabled = true;
 			// If the message shows, it always hides 1.1 s later, whatever happens to the flag in
 			// the meantime.
@@ -639,8 +627,7 @@ public class PopUpWindow : MonoBehaviour {
 		}
 		if( StreetLightTrig  == true)
 		{
-			string hydrantstatement = "StreetLight +5";
-			Generatedtext.text = hydrantstatement;
+			Generatedtext.text = "StreetLight +5";
 			ScoreGenerater.enabled = true;
 			yield return new WaitForSeconds (1.1f);
 			ScoreGenerater.enabled = false;
@@ -648,8 +635,7 @@ public class PopUpWindow : MonoBehaviour {
 		}
 		if(trashTrig == true)
 		{
-			string hydrantstatement = "TrashBin +6";
-			Generatedtext.text =hydrantstatement;
+			Generatedtext.text = "TrashBin +6";
 			ScoreGenerater.enabled = true;
 			yield return new WaitForSeconds (1.1f);
 			ScoreGenerater.enabled = false;
@@ -657,8 +643,7 @@ public class PopUpWindow : MonoBehaviour {
 		}
 		if( Umbrellatrig == true)
 		{
-			string hydrantstatement = "Umbrella +10";
-			Generatedtext.text =hydrantstatement;
+			Generatedtext.text = "Umbrella +10";
 			ScoreGenerater.enabled = true;
 			yield return new WaitForSeconds (1.1f);
 			ScoreGenerater.enabled = false;
@@ -666,8 +651,7 @@ public class PopUpWindow : MonoBehaviour {
 		}
 		if(FencesTrig  == true)
 		{
-			string hydrantstatement = "Fence +4";
-			Generatedtext.text =hydrantstatement;
+			Generatedtext.text = "Fence +4";
 			ScoreGenerater.enabled = true;
 			yield return new WaitForSeconds (1.1f);
 			ScoreGenerater.enabled = false;
@@ -675,8 +659,7 @@ public class PopUpWindow : MonoBehaviour {
 		}
 		if(gastrig  == true)
 		{
-			string hydrantstatement = "GasBottel +10";
-			Generatedtext.text = hydrantstatement;
+			Generatedtext.text = "GasBottel +10";
 			ScoreGenerater.enabled = true;
 			yield return new WaitForSeconds (1.1f);
 			ScoreGenerater.enabled = false;
@@ -684,8 +667,7 @@ public class PopUpWindow : MonoBehaviour {
 		}
 		if(benchesTrig  == true)
 		{
-			string hydrantstatement = "Bench +7";
-			Generatedtext.text = hydrantstatement;
+			Generatedtext.text = "Bench +7";
 			ScoreGenerater.enabled = true;
 			yield return new WaitForSeconds (1.1f);
 			ScoreGenerater.enabled = false;
@@ -693,8 +675,7 @@ public class PopUpWindow : MonoBehaviour {
 		}
 		if(MailTrig  == true)
 		{
-			string hydrantstatement = "MailBox +8";
-			Generatedtext.text = hydrantstatement;
+			Generatedtext.text = "MailBox +8";
 			ScoreGenerater.enabled = true;
 			yield return new WaitForSeconds (1.1f);
 			ScoreGenerater.enabled = false;
@@ -702,8 +683,7 @@ public class PopUpWindow : MonoBehaviour {
 		}
 		if(signboardtrig  == true)
 		{
-			string hydrantstatement = "SignBoard +9";
-			Generatedtext.text = hydrantstatement;
+			Generatedtext.text = "SignBoard +9";
 			ScoreGenerater.enabled = true;
 			yield return new WaitForSeconds (1.1f);
 			ScoreGenerater.enabled = false;
@@ -711,8 +691,7 @@ public class PopUpWindow : MonoBehaviour {
 		}
 		if(walltrig  == true)
 		{
-			string hydrantstatement = "Wall +15";
-			Generatedtext.text = hydrantstatement;
+			Generatedtext.text = "Wall +15";
 			ScoreGenerater.enabled = true;
 			yield return new WaitForSeconds (1.1f);
 			ScoreGenerater.enabled = false;
@@ -720,8 +699,7 @@ public class PopUpWindow : MonoBehaviour {
 		}
 		if(dead  == true)
 		{
-			string hydrantstatement = "Smashed You beauty +20";
-			Generatedtext.text = hydrantstatement;
+			Generatedtext.text = "Smashed You beauty +20";
 			ScoreGenerater.enabled = true;
 			yield return new WaitForSeconds (1.1f);
 			ScoreGenerater.enabled = false;
@@ -729,16 +707,14 @@ public class PopUpWindow : MonoBehaviour {
 		}
 		if(CarTrig  == true)
 		{
-			string hydrantstatement = "Smashed You beauty +15";
-			Generatedtext.text = hydrantstatement;
+			Generatedtext.text = "Smashed You beauty +15";
 			ScoreGenerater.enabled = true;
 			yield return new WaitForSeconds (1.1f);
 			ScoreGenerater.enabled = false;
 		}
 		if( animaltrig  == true)
 		{
-			string hydrantstatement = "Animal Smashed  +20";
-			Generatedtext.text = hydrantstatement;
+			Generatedtext.text = "Animal Smashed  +20";
 			ScoreGenerater.enabled = true;
 			yield return new WaitForSeconds (1.1f);
 			ScoreGenerater.enabled = false;
