@@ -7,8 +7,8 @@ using UnityEngine;
 public class gameplay : MonoBehaviour {
 
 
-	PopUpWindow POpObj;
-	PlayerController playerobj;
+	PopUpWindow popUpWindow;
+	PlayerController playerController;
 	public Transform object1;
 	public GameObject HydrantParticle;
 	public AudioClip HydrantSound;
@@ -36,8 +36,8 @@ public class gameplay : MonoBehaviour {
 	{
 		// Both objects are looked up once at start. Exactly one PopUpWindow must exist in the
 		// scene, or the flag writes below fail.
-		POpObj = FindObjectOfType (typeof(PopUpWindow)) as PopUpWindow;
-		playerobj = FindObjectOfType (typeof(PlayerController)) as PlayerController;
+		popUpWindow = FindObjectOfType (typeof(PopUpWindow)) as PopUpWindow;
+		playerController = FindObjectOfType (typeof(PlayerController)) as PlayerController;
 
 		audio = GetComponent<AudioSource>();
 
@@ -60,7 +60,7 @@ public class gameplay : MonoBehaviour {
 			if (col.gameObject.rigidbody.drag == 0)
 			{
 				col.gameObject.rigidbody.drag = 1;
-				POpObj.hydrantTrig = true;
+				popUpWindow.hydrantTrig = true;
 				Instantiate (HydrantParticle, col.transform.position, col.transform.rotation);
 				AudioSource.PlayClipAtPoint(HydrantSound, transform.position);
 			} 
@@ -75,7 +75,7 @@ public class gameplay : MonoBehaviour {
 			if (col.gameObject.rigidbody.drag == 0)
 			{
 				col.gameObject.rigidbody.drag = 1;
-				POpObj.StreetLightTrig = true;
+				popUpWindow.StreetLightTrig = true;
 				Instantiate (StreetLightParticle, col.transform.position, col.transform.rotation);
 				AudioSource.PlayClipAtPoint(StreetLightSound, transform.position);
 			} 
@@ -90,7 +90,7 @@ public class gameplay : MonoBehaviour {
 			if (col.gameObject.rigidbody.drag == 0)
 			{
 				col.gameObject.rigidbody.drag = 1;
-				POpObj.trashTrig = true;
+				popUpWindow.trashTrig = true;
 				// Some effects spawn at object1 rather than at the hit object, so object1 must be
 				// assigned.
 				Instantiate (TrashbinParticle, object1.transform.position, object1.transform.rotation);
@@ -107,7 +107,7 @@ public class gameplay : MonoBehaviour {
 			if (col.gameObject.rigidbody.drag == 0)
 			{
 				col.gameObject.rigidbody.drag = 1;
-				POpObj.Umbrellatrig = true;
+				popUpWindow.Umbrellatrig = true;
 				Instantiate (UmbrellaParticle, object1.transform.position, object1.transform.rotation);
 				AudioSource.PlayClipAtPoint(TrashBinSound, transform.position);
 			} 
@@ -122,7 +122,7 @@ public class gameplay : MonoBehaviour {
 			if (col.gameObject.rigidbody.drag == 0)
 			{
 				col.gameObject.rigidbody.drag = 1;
-				POpObj.FencesTrig = true;
+				popUpWindow.FencesTrig = true;
 				// Fences, walls and cars are switched to non-kinematic on the first hit, so
 				// physics can start moving them.
 				col.gameObject.rigidbody.isKinematic = false;
@@ -139,7 +139,7 @@ public class gameplay : MonoBehaviour {
 			if (col.gameObject.rigidbody.drag == 0)
 			{
 				col.gameObject.rigidbody.drag = 1;
-				POpObj.gastrig = true;
+				popUpWindow.gastrig = true;
 				Instantiate (GasParticle, col.transform.position, col.transform.rotation);
 				AudioSource.PlayClipAtPoint(GasSound, transform.position);
 			} 
@@ -153,7 +153,7 @@ public class gameplay : MonoBehaviour {
 			if (col.gameObject.rigidbody.drag == 0)
 			{
 				col.gameObject.rigidbody.drag = 1;
-				POpObj.benchesTrig = true;
+				popUpWindow.benchesTrig = true;
 				Instantiate (BenchParticle, col.transform.position, col.transform.rotation);
 				AudioSource.PlayClipAtPoint(FenceSound, transform.position);
 			} 
@@ -167,7 +167,7 @@ public class gameplay : MonoBehaviour {
 			if (col.gameObject.rigidbody.drag == 0)
 			{
 				col.gameObject.rigidbody.drag = 1;
-				POpObj.MailTrig = true;
+				popUpWindow.MailTrig = true;
 				Instantiate (MailBoxParticle, object1.transform.position, object1.transform.rotation);
 				AudioSource.PlayClipAtPoint(TrashBinSound, transform.position);
 			} 
@@ -181,7 +181,7 @@ public class gameplay : MonoBehaviour {
 			if (col.gameObject.rigidbody.drag == 0)
 			{
 				col.gameObject.rigidbody.drag = 1;
-				POpObj.signboardtrig = true;
+				popUpWindow.signboardtrig = true;
 				Instantiate (SignboardParticle, col.transform.position, col.transform.rotation);
 				AudioSource.PlayClipAtPoint(TrashBinSound, transform.position);
 			} 
@@ -195,7 +195,7 @@ public class gameplay : MonoBehaviour {
 			if (col.gameObject.rigidbody.drag == 0)
 			{
 				col.gameObject.rigidbody.drag = 1;
-				POpObj.walltrig = true;
+				popUpWindow.walltrig = true;
 				col.gameObject.rigidbody.isKinematic = false;
 				Instantiate (WallParticle, col.transform.position, col.transform.rotation);
 				AudioSource.PlayClipAtPoint(FenceSound, transform.position);
@@ -211,7 +211,7 @@ public class gameplay : MonoBehaviour {
 			if (col.gameObject.rigidbody.drag == 0)
 			{
 				col.gameObject.rigidbody.drag = 1;
-				POpObj.CarTrig = true;
+				popUpWindow.CarTrig = true;
 				col.gameObject.rigidbody.isKinematic = false;
 				AudioSource.PlayClipAtPoint(CarSound, transform.position);
 			} 
@@ -225,7 +225,7 @@ public class gameplay : MonoBehaviour {
 			if (col.gameObject.rigidbody.drag == 0)
 			{
 				col.gameObject.rigidbody.drag = 1;
-				POpObj.animaltrig = true;
+				popUpWindow.animaltrig = true;
 				AudioSource.PlayClipAtPoint(CarSound, transform.position);
 			} 
 			else
@@ -238,7 +238,7 @@ public class gameplay : MonoBehaviour {
 			if (col.gameObject.rigidbody.drag == 0)
 			{
 				col.gameObject.rigidbody.drag = 1;
-				POpObj.dead = true;
+				popUpWindow.dead = true;
 				AudioSource.PlayClipAtPoint(CarSound, transform.position);
 			} 
 			else
