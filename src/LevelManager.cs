@@ -106,16 +106,16 @@ public class LevelManager : MonoBehaviour {
   /// The win check in Update needs targets to be exactly zero, so subtracting past zero never
   /// triggers it.
   /// </summary>
-  public void UpdateTarget(int targt) {
-    targets = targets - targt;
+  public void UpdateTarget(int count) {
+    targets = targets - count;
   }
 
   /// <summary>
   /// Only the shown health changes here; the death check in Update reads the static playerH
   /// instead.
   /// </summary>
-  public void Updatehealth(int helth) {
-    PlayerHealth = PlayerHealth - helth;
+  public void Updatehealth(int damage) {
+    PlayerHealth = PlayerHealth - damage;
   }
 
   public GameObject[] Civilans;
@@ -163,8 +163,8 @@ public class LevelManager : MonoBehaviour {
 
     // Everything is hidden first so each mission branch below enables only its own set. The enemy
     // array needs at least 18 entries, Canvases 4 and Civilans 10.
-    for (var i1 = 0; i1 < 18; i1++) {
-      enemy[i1].SetActive(false);
+    for (var i = 0; i < 18; i++) {
+      enemy[i].SetActive(false);
     }
 
     for (var i = 0; i < 3; i++) {
